@@ -393,11 +393,12 @@ public class GameUI : MonoBehaviour {
             timer=IceTimer.Start(1, int.MaxValue, UpdateTime);
         }
 
-        // The flag is cleared after switching so the success screen is entered only once.
+        // The flags are cleared after switching so the success screen is entered only once.
         if (CheckCar.Success)
         {
             state = SUCCESS;
             CheckCar.Success = false;
+            CheckCar.CHECK = false;
             FinishTarget = true;
             Action.localEulerAngles = Vector3.zero;
         }
@@ -527,6 +528,8 @@ public class GameUI : MonoBehaviour {
 	public void OnMenuClick()//按下主菜单按钮，回到主菜单
 	{
         Stop();
+        people.init();
+        CheckCar.HAVEPOPLE = false;
         state = ST_MAIN;
     }
 
@@ -695,6 +698,7 @@ public class GameUI : MonoBehaviour {
 		player.accel = 0;
         player.steer = 0;
         isOnWheel = false;
+        actionAngle = 0;
 	}
 
 	public void OnTouch(GameObject obj)
@@ -717,7 +721,7 @@ public class GameUI : MonoBehaviour {
                 isOnWheel = false;
                 player.steer = 0;
                 // The wheel rotates back by the opposite of its current angle over 0.5 seconds.
-                // The angle and steer are reset only when that tween completes.
+                // The angle and steer are reset when that tween completes, or by Stop.
                 angleAround = -actionAngle;
                 GoKitLite.instance.rotationTo(Action, 0.5f, new Vector3(0, 0, angleAround), 0.1f, GoKitLiteEasing.Linear.EaseNone, true).setCompletionHandler((transform) =>
                 {
