@@ -150,37 +150,28 @@ public class JobTests
 	public void ThePassengerIsPickedUpAndDeliveredForTheFare()
 	{
 		Scene s = Play.Load(2);
-		Engine.Run(3);
-		s.StartLevel(2);
-		s.ui.OnAccDown();
-		Assert.True(Play.RunUntil(() => CheckCar.HAVEPOPLE, 10));
+		s.PickUp(2);
 		Assert.Equal(1, People.findStart);
-		Assert.False(s.people.transform.Find("start/start1").gameObject.activeSelf);
-		Assert.True(s.people.transform.Find("end/end1").gameObject.activeSelf);
+		Assert.Equal("end", s.Signs(1));
 
 		Assert.True(Play.RunUntil(() => !CheckCar.HAVEPOPLE, 10));
 		Assert.Equal(100, GameUI.Money);
 		Engine.Step();
 		Assert.Equal("100", s.Text("GameUI/money/moneyNum"));
-		Assert.True(s.people.transform.Find("start/start1").gameObject.activeSelf);
-		Assert.False(s.people.transform.Find("end/end1").gameObject.activeSelf);
+		Assert.Equal("start", s.Signs(1));
 	}
 
 	[Fact]
 	public void MenuLeavesNoPassengerInTheCar()
 	{
 		Scene s = Play.Load();
-		Engine.Run(3);
-		s.StartLevel(1);
-		s.ui.OnAccDown();
-		Assert.True(Play.RunUntil(() => CheckCar.HAVEPOPLE, 10));
+		s.PickUp(1);
 		Engine.Run(1);
 		s.ui.OnPauseClick();
 		s.ui.OnMenuClick();
 		s.StartLevel(1);
 		Assert.False(CheckCar.HAVEPOPLE);
-		Assert.True(s.people.transform.Find("start/start1").gameObject.activeSelf);
-		Assert.False(s.people.transform.Find("end/end1").gameObject.activeSelf);
+		Assert.Equal("start", s.Signs(1));
 	}
 
 	[Fact]

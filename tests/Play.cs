@@ -36,6 +36,13 @@ static class Play
 	public static bool Shown(this Scene s, string path) { return s.UI(path).gameObject.activeInHierarchy; }
 	public static string Text(this Scene s, string path) { return s.UI(path).GetComponent<UILabel>().text; }
 
+	/// <summary>Which signs of a start and end pair show: "start", "end", both or none.</summary>
+	public static string Signs(this Scene s, int pair)
+	{
+		return (s.people.transform.Find("start/start" + pair).gameObject.activeSelf ? "start" : "")
+			+ (s.people.transform.Find("end/end" + pair).gameObject.activeSelf ? "end" : "");
+	}
+
 	/// <summary>Play, then the level's button on the stage screen.</summary>
 	public static void StartLevel(this Scene s, int level)
 	{
@@ -53,12 +60,19 @@ static class Play
 		return done();
 	}
 
-	/// <summary>Drives a level from the menu until the success panel shows.</summary>
-	public static void Clear(this Scene s, int level)
+	/// <summary>From the menu, with CheckCar's first 3 s passed, drives a level until a passenger is aboard.</summary>
+	public static void PickUp(this Scene s, int level)
 	{
 		Engine.Run(3);
 		s.StartLevel(level);
 		s.ui.OnAccDown();
+		Assert.True(RunUntil(() => CheckCar.HAVEPOPLE, 10));
+	}
+
+	/// <summary>Drives a level from the menu until the success panel shows.</summary>
+	public static void Clear(this Scene s, int level)
+	{
+		s.PickUp(level);
 		Assert.True(RunUntil(() => s.Shown("SuccessForm"), 30));
 		s.ui.OnAccUp();
 	}
