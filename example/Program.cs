@@ -36,7 +36,12 @@ static class Program
 					Press(scene.ui, button, true);
 				break;
 			case "release":
-				Press(scene.ui, scene.ui.transform.Find("GameUI/" + arg).gameObject, false);
+				// A finger lifts wherever the button has gone since.
+				Transform held = scene.ui.transform.Find("GameUI/" + arg);
+				if (held)
+					Press(scene.ui, held.gameObject, false);
+				else
+					Console.WriteLine(arg + " is not held");
 				break;
 			case "touch":
 				Engine.Touch(float.Parse(arg, CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));

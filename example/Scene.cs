@@ -23,13 +23,12 @@ public class Scene
 		Transform ui = Add(null, "UI").transform;
 		foreach (string path in new[] { "GameUI/Action", "GameUI/Ward/Back", "GameUI/Ward/For", "GameUI/Restart",
 			"GameUI/Resume", "GameUI/Life/life1", "GameUI/Life/life2", "GameUI/Life/life3", "SuccessForm/Next",
-			"SuccessForm/Back", "stage/Back", "MainDlg/Gift", "MainDlg/Music/Music", "MainDlg/Music/closeMusic", "fail/replay" })
+			"SuccessForm/Back", "stage/Back", "MainDlg/Play", "MainDlg/Gift", "MainDlg/Music/Music", "MainDlg/Music/closeMusic", "fail/replay" })
 			Add(ui, path);
 		Add(ui, "GameUI/Pause", 420, 280);
 		Add(ui, "GameUI/Menu", 900, 0);
 		Add(ui, "GameUI/Brake", -380, -250);
 		Add(ui, "GameUI/Acc", 380, -250);
-		Add(ui, "MainDlg/Play", 0, 0);
 		Add(ui, "MainDlg/More", 0, -120);
 		foreach (string path in new[] { "GameUI/Time/time", "GameUI/money/moneyNum", "GameUI/money/target",
 			"GameUI/people/peopleNum", "GameUI/people/target", "SuccessForm/money/moneyNum", "SuccessForm/money/target",

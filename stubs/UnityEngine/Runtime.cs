@@ -174,8 +174,9 @@ namespace UnityEngine
 				HashSet<Collider> before;
 				touching.TryGetValue(mover, out before);
 				HashSet<Collider> now = new HashSet<Collider>();
+				Bounds bounds = mover.bounds;
 				foreach (BoxCollider other in boxes)
-					if (other != mover && mover.bounds.Intersects(other.bounds)) now.Add(other);
+					if (other != mover && bounds.Intersects(other.bounds)) now.Add(other);
 				touching[mover] = now;
 				foreach (Collider other in now)
 				{
