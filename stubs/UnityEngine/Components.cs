@@ -11,18 +11,14 @@ namespace UnityEngine
 		public Vector3 velocity;
 	}
 
-	public class Collider : Component
-	{
-		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-	}
+	public class Collider : Component { }
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
 		/// <summary>The world box around the rotated collider; empty at the origin while inactive.</summary>
-		public override Bounds bounds
+		public Bounds bounds
 		{
 			get
 			{
@@ -42,7 +38,7 @@ namespace UnityEngine
 			for (int i = 0; i < 8; i++)
 			{
 				Vector3 half = new Vector3((i & 1) == 0 ? -size.x : size.x, (i & 2) == 0 ? -size.y : size.y, (i & 4) == 0 ? -size.z : size.z) / 2;
-				yield return transform.position + transform.rotation * (center + half);
+				yield return transform.position + transform.rotation * half;
 			}
 		}
 	}
