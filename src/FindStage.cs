@@ -10,9 +10,9 @@ public class FindStage : MonoBehaviour
 			return;
 		}
 
-		// Angle between the two positions as vectors from the world origin (0 to 180), offset by
-		// 90 for the yaw.
-		float angle=Vector3.Angle(target.position,transform.position);
+		// Signed yaw of the line from the object to the target, offset by 90.
+		Vector3 toTarget=target.position-transform.position;
+		float angle=Mathf.Atan2(toTarget.x,toTarget.z)*Mathf.Rad2Deg;
 		transform.eulerAngles=new Vector3(0,angle+90,0);
 	}
 

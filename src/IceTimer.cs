@@ -74,9 +74,11 @@ public class IceTimer : MonoBehaviour {
 	
 	public static void ForceComplete( TimerObj obj )
 	{
-		if(obj != null && obj.onComplete != null)
+		if(obj != null)
 		{
-			obj.onComplete();
+			obj.Pause();
+			if(obj.onComplete != null)
+				obj.onComplete();
 			
 			if(obj.autoDispose)
 				Destroy(obj);
@@ -97,7 +99,8 @@ public class IceTimer : MonoBehaviour {
 		if( _timers.Contains( obj ) )
 			_removeTimers.Add( obj );
 		
-		_instance.name = "IceTimer (" + ( _timers.Count - _removeTimers.Count ) + " timers)";
+		if( _instance )
+			_instance.name = "IceTimer (" + ( _timers.Count - _removeTimers.Count ) + " timers)";
 	}
 	
 	/// <summary>
@@ -114,14 +117,16 @@ public class IceTimer : MonoBehaviour {
 		_fixhandlers.Clear();
 		_removeFixhandlers.Clear();
 		
-		_instance.name = "IceTimer (0 timers)";
+		if( _instance )
+			_instance.name = "IceTimer (0 timers)";
 	}
 	
 	public static void ClearTimers()
 	{
 		_timers.Clear();
 		_removeTimers.Clear();
-		_instance.name = "IceTimer (0 timers)";
+		if( _instance )
+			_instance.name = "IceTimer (0 timers)";
 	}
 	
 	public static void ClearHandlers()
@@ -214,7 +219,7 @@ public class IceTimer : MonoBehaviour {
 		{	
 			// Runs newest first; a handler added during the loop is not called until the next
 			// frame.
-			for(int i = count-1; i>=0 ; i--)
+			for(int i = count-1; i>=0 && i < _handlers.Count; i--)
 			{
 				_handlers[i]();
 			}
@@ -237,7 +242,7 @@ public class IceTimer : MonoBehaviour {
 		int count = _fixhandlers.Count;
 		if(count>0)
 		{	
-			for(int i = count-1; i>=0 ; i--)
+			for(int i = count-1; i>=0 && i < _fixhandlers.Count; i--)
 			{
 				_fixhandlers[i]();
 			}
@@ -260,7 +265,7 @@ public class IceTimer : MonoBehaviour {
 		if(count>0)
 		{
 			curTime = Time.realtimeSinceStartup;
-			for(int i = count-1; i>=0 ; i--)
+			for(int i = count-1; i>=0 && i < _timers.Count; i--)
 			{
 				_timers[i].Update(curTime);
 			}
@@ -359,7 +364,8 @@ public class TimerObj
 	public void Pause()
 	{
 		// Stores elapsed time in the current round so Resume can continue from the same point.
-		pauseDeltaTime = Time.realtimeSinceStartup - startTime;
+		if(started)
+			pauseDeltaTime = Time.realtimeSinceStartup - startTime;
 		started = false;
 	}
 	
@@ -375,6 +381,7 @@ public class TimerObj
 	public void Reset()
 	{
 		startTime = Time.realtimeSinceStartup;
+		pauseDeltaTime = 0;
 		curRound = 1;
 		started = false;
 	}

@@ -32,8 +32,8 @@ public class NpcCar : MonoBehaviour {
 	
 	void Update()
 	{
-		// Moves by the fixed step every rendered frame, so actual speed depends on frame rate.
-		transform.Translate(Vector3.forward * speed * Time.fixedDeltaTime);
+		// Moves by the frame's time every rendered frame, so speed is per second at any frame rate.
+		transform.Translate(Vector3.forward * speed * Time.deltaTime);
 	}
 	
 	void FixedUpdate () 

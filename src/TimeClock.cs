@@ -15,7 +15,7 @@ public class TimeClock : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		
+		game_start_time = Time.time;
 	}
 	
 	// Update is called once per frame

@@ -392,13 +392,14 @@ public class JobTests
 	public void TheCountdownClockTurnsRedUnderAMinute()
 	{
 		Engine.Clear();
+		Engine.Run(5);
 		GameObject clockObject = new GameObject("clock");
 		new GameObject("Time").AddComponent<UILabel>().transform.SetParent(clockObject.transform, false);
 		TimeClock clock = clockObject.AddComponent<TimeClock>();
 		clock.allTime = 65000;
 		Engine.Run(0.1f);
 		UILabel label = clockObject.transform.Find("Time").GetComponent<UILabel>();
-		Assert.Equal("01:04:90", label.text);
+		Assert.Equal("01:04:92", label.text);
 		Assert.Equal(Color.white, label.color);
 		Engine.Run(6);
 		Assert.Equal(Color.red, label.color);
@@ -418,7 +419,7 @@ public class JobTests
 		arrow.AddComponent<FindStage>();
 		FindStage.init(4);
 		Engine.Step();
-		Assert.Equal(180, arrow.transform.eulerAngles.y, 2);
+		Assert.Equal(135 + 90, arrow.transform.eulerAngles.y, 2);
 	}
 
 	[Fact]
@@ -455,6 +456,8 @@ public class JobTests
 	public void TimersLoopPauseResetCompleteAndStop()
 	{
 		Engine.Clear();
+		Play.ResetStatics();
+		IceTimer.ClearTimers();
 		int fired = 0, completed = 0, updates = 0, fixedUpdates = 0;
 		TimerObj timer = IceTimer.Start(1, 3, () => fired++, () => completed++);
 		Engine.Run(1.01f);
@@ -467,13 +470,23 @@ public class JobTests
 		Assert.Equal(1, completed);
 
 		timer = IceTimer.Start(1, 10, () => fired++, () => completed++);
+		Engine.Run(0.5f);
+		IceTimer.Pause(timer);
 		IceTimer.Reset(timer);
 		Engine.Run(2);
+		IceTimer.Resume(timer);
+		Engine.Run(0.9f);
 		IceTimer.ForceComplete(timer);
 		Assert.Equal(2, completed);
 		IceTimer.Resume(timer);
 		Engine.Run(2);
 		Assert.Equal(3, fired);
+
+		timer = IceTimer.Start(1, 10, () => fired++, () => completed++, false);
+		IceTimer.ForceComplete(timer);
+		Engine.Run(2);
+		Assert.Equal(3, fired);
+		Assert.Equal(3, completed);
 
 		System.Action onUpdate = () => updates++, onFixedUpdate = () => fixedUpdates++;
 		IceTimer.AddUpdateHandler(onUpdate);
@@ -485,6 +498,15 @@ public class JobTests
 		Engine.Run(0.1f);
 		Assert.Equal(5, updates);
 		Assert.Equal(5, fixedUpdates);
+
+		// Callbacks that clear their own list while others are left in it.
+		IceTimer.Start(10, 1, () => fired++);
+		IceTimer.Start(0.5f, 1, null, IceTimer.ClearTimers);
+		IceTimer.AddUpdateHandler(onUpdate);
+		IceTimer.AddUpdateHandler(IceTimer.ClearHandlers);
+		IceTimer.AddFixedUpdateHandler(onFixedUpdate);
+		IceTimer.AddFixedUpdateHandler(IceTimer.ClearFixHandlers);
+		Assert.Equal("", Play.Printed(() => Engine.Run(1)));
 	}
 
 	[Fact]

@@ -21,10 +21,16 @@ static class Play
 				if (!f.IsLiteral && !f.IsInitOnly) atStart[f] = f.GetValue(null);
 	}
 
+	/// <summary>The game's static fields put back as they were at start.</summary>
+	public static void ResetStatics()
+	{
+		foreach (KeyValuePair<FieldInfo, object> f in atStart) f.Key.SetValue(null, f.Value);
+	}
+
 	/// <summary>The scene after its first frame, with savedLevel levels unlocked.</summary>
 	public static Scene Load(int savedLevel = 1)
 	{
-		foreach (KeyValuePair<FieldInfo, object> f in atStart) f.Key.SetValue(null, f.Value);
+		ResetStatics();
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.SetInt(PlayData.LEVEL, savedLevel);
 		Scene scene = Scene.Load();
@@ -77,14 +83,15 @@ static class Play
 		s.ui.OnAccUp();
 	}
 
-	/// <summary>What the game printed, the ad stand-in's requests among it, while action ran.</summary>
+	/// <summary>What the game printed, the ad stand-in's requests and the engine's errors among it, while action ran.</summary>
 	public static string Printed(Action action)
 	{
-		TextWriter console = Console.Out;
+		TextWriter console = Console.Out, errors = Console.Error;
 		StringWriter printed = new StringWriter();
 		Console.SetOut(printed);
+		Console.SetError(printed);
 		try { action(); }
-		finally { Console.SetOut(console); }
+		finally { Console.SetOut(console); Console.SetError(errors); }
 		return printed.ToString();
 	}
 }

@@ -70,7 +70,7 @@ public class RuleTests
 	{
 		Assert.Equal("02:15", TimeUtil.FormatSecondToString(135));
 		Assert.Equal("1:02:05", TimeUtil.FormatSecondToString(3725));
-		Assert.Equal("", TimeUtil.FormatSecondToString(3725, false));
+		Assert.Equal("62:05", TimeUtil.FormatSecondToString(3725, false));
 		Assert.Equal("01:15:43", TimeUtil.FormatMilliSecondsToString(75430));
 		Assert.Equal("01:15:4", TimeUtil.FormatMilliSecondsToString(75430, 1));
 		Assert.Equal("01:15:005", TimeUtil.FormatMilliSecondsToString(75005, 3));

@@ -71,7 +71,7 @@ namespace ValriTix.Utils
 			int remaining_secs = seconds - min * 60;
 			string res = string.Empty;
 
-			if( min < 60 )
+			if( min < 60 || !isShowHour )
 			{
 				res = string.Format( "{0}:{1}",
 				                    min < 10 ? "0" + min : min.ToString(),
@@ -79,8 +79,7 @@ namespace ValriTix.Utils
 			}
 			else
 			{
-				// At 60 minutes or more this returns an empty string unless isShowHour is set;
-				// FormatMilliSecondsToString passes false by default.
+				// At 60 minutes or more with isShowHour set, hours are shown.
 				if(isShowHour == true)
 				{
 					// hours //
