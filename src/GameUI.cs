@@ -484,11 +484,11 @@ public class GameUI : MonoBehaviour {
                     player.accel = 0;
             }
 
-            // Falling below y = 0 ends the game; 3 is ST_OVER.
+            // Falling below y = 0 ends the game.
             if (player.transform.position.y < 0)
             {
 
-                state = 3;
+                state = ST_OVER;
             }
 
 		break;
@@ -775,8 +775,8 @@ public class GameUI : MonoBehaviour {
             NO_LIFE = false;
             lifeNum = 3;
             Start = true;
-            // 1 is ST_321, which passes straight through to ST_GAME.
-            state = 1;
+            // ST_321 passes straight through to ST_GAME.
+            state = ST_321;
             mapmini.showMiniMap(true);
         }
     }
@@ -1011,7 +1011,7 @@ public class GameUI : MonoBehaviour {
         transform.Find("stage").gameObject.SetActive(true);
         // Buttons below PlayData.level are green, meaning playable, and the rest are black. The
         // names are zero-padded: button00 through button14.
-        for (int i = 0; i < 15; i++)
+        for (int i = 0; i < MAXSTAGE; i++)
         {
             if (i >= PlayData.level)
             {
