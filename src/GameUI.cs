@@ -227,7 +227,6 @@ public class GameUI : MonoBehaviour {
         originPosition[POS_PAUSE] = pauseBtn.localPosition;
         originPosition[POS_BRAKE] = brakeBtn.localPosition;
         originPosition[POS_ACC] = accBtn.localPosition;
-        originPosition[POS_ACC] = accBtn.localPosition;
         originPosition[POS_MENU] = menuBtn.localPosition;
         originPosition[POS_PLAY] = playBtn.localPosition;
         originPosition[POS_MORE] = moreBtn.localPosition;
@@ -808,19 +807,19 @@ public class GameUI : MonoBehaviour {
     }
     public void Music()
     {
-        Transform MainDlg = transform.Find("MainDlg").Find("Music");
+        Transform musicBtn = transform.Find("MainDlg").Find("Music");
         if (OPENMUSIC)
         {
             OPENMUSIC = false;
-            MainDlg.Find("Music").gameObject.SetActive(false);
-            MainDlg.Find("closeMusic").gameObject.SetActive(true);
+            musicBtn.Find("Music").gameObject.SetActive(false);
+            musicBtn.Find("closeMusic").gameObject.SetActive(true);
             player.Music();
         }
         else
         { 
             OPENMUSIC = true;
-        MainDlg.Find("Music").gameObject.SetActive(true);
-        MainDlg.Find("closeMusic").gameObject.SetActive(false);
+        musicBtn.Find("Music").gameObject.SetActive(true);
+        musicBtn.Find("closeMusic").gameObject.SetActive(false);
             player.Music();
         }
     }
@@ -954,7 +953,6 @@ public class GameUI : MonoBehaviour {
         GoKitLite.instance.stopAllTweens(false);
         Vector3 vTemp = originPosition[POS_PLAY];
         vTemp.x = 900;
-        Transform MainDlg = transform.Find("MainDlg");
         GoKitLite.instance.localPositionTo(playBtn, 0.5f, vTemp, 0, GoKitLiteEasing.Back.EaseIn);
 
         vTemp = originPosition[POS_MORE];
