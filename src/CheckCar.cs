@@ -41,14 +41,14 @@ public class CheckCar : MonoBehaviour {
 			
 			// Both the min and max corners of the car's x/z footprint must be inside the goal box.
 			// The height is pinned to the box center, so y is ignored.
-			Vector3 res1 = new Vector3 (player_bounds.min.x, target_bounds.center.y, player_bounds.min.z);
+			Vector3 min_corner = new Vector3 (player_bounds.min.x, target_bounds.center.y, player_bounds.min.z);
 			bool isSuccess = true;
-			if (!target_bounds.Contains (res1)) {
+			if (!target_bounds.Contains (min_corner)) {
 				isSuccess = false;
 			}
 			
-			Vector3 res2 = new Vector3 (player_bounds.max.x, target_bounds.center.y, player_bounds.max.z);
-			if (!target_bounds.Contains (res2)) {
+			Vector3 max_corner = new Vector3 (player_bounds.max.x, target_bounds.center.y, player_bounds.max.z);
+			if (!target_bounds.Contains (max_corner)) {
 				isSuccess = false;
 			}		
 			
