@@ -2,9 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-///  Ê±ÖÓÀà
+///  时钟类
 ///  <example>
-///  IceTimer.Start(1, 10, OnUpate, OnComplete);
+///  IceTimer.Start(1, 10, OnUpdate, OnComplete);
 ///  </example>
 /// </summary>
 public class IceTimer : MonoBehaviour {
