@@ -80,17 +80,14 @@ namespace ValriTix.Utils
 			else
 			{
 				// At 60 minutes or more with isShowHour set, hours are shown.
-				if(isShowHour == true)
-				{
-					// hours //
-					int hours = seconds / 3600;
-					// 3725 seconds gives 1:02:05.
-					min -= hours * 60;
-					res = string.Format( "{0}:{1}:{2}",
-				    	                hours,
-				                     min < 10 ? "0" + min : min.ToString(),
-				                     remaining_secs < 10 ? "0" + remaining_secs : remaining_secs.ToString());
-				}
+				// hours //
+				int hours = seconds / 3600;
+				// 3725 seconds gives 1:02:05.
+				min -= hours * 60;
+				res = string.Format( "{0}:{1}:{2}",
+			    	                hours,
+			                     min < 10 ? "0" + min : min.ToString(),
+			                     remaining_secs < 10 ? "0" + remaining_secs : remaining_secs.ToString());
 			}
 
 		    return res;
